@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ArrowID : MonoBehaviour
+{
+	public int ID;
+
+}

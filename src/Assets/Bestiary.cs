@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Bestiary : MonoBehaviour 
+{
+	public GameObject[] OBJtab;
+
+	void Start () 
+	{
+	
+	}
+}
