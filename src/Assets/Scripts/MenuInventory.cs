@@ -1209,7 +1209,7 @@ public class MenuInventory : MonoBehaviour
 
     private bool CheckTextureCompatibility()
     {
-        if (objSelected.GetComponent<ObjectInventory>().heroType == ObjectInventory.HeroesType.All && arrowHeroes == 1)
+        if (objSelected.GetComponent<ObjectInventory>().heroType == ObjectInventory.HeroesType.Warrior && arrowHeroes == 1)
         {
             return true;
         }
