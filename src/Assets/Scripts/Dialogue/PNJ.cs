@@ -34,6 +34,7 @@ public class PNJ : MonoBehaviour
     private GameObject imagePNJ;
 
     private int countSentence;
+    private int frameStarted;
 
 
     void Start()
@@ -80,6 +81,7 @@ public class PNJ : MonoBehaviour
         {
             gc.GetComponent<GameControl>().dialogueTab[idDialogue] = false;
             isRunning = true;
+            frameStarted = Time.frameCount;
             gc.GetComponent<GameControl>().canInteract = false;
             player.GetComponent<IsObstacle>().canInteract = false;
             player.GetComponent<Movements>().canMove = false;
@@ -95,7 +97,7 @@ public class PNJ : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space) && isRunning == true)
+        if (Input.GetKeyDown(KeyCode.Space) && isRunning == true && frameStarted != Time.frameCount)
         {
             SaySentence();
         }
