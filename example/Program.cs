@@ -28,15 +28,14 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + (word.Length > 0 ? word : "(wait)"));
-            if (word.Length > 0) Engine.Press(Keys[word]);
-            screen.Run(1f);
+            screen.Run(1f, word.Length > 0 ? Keys[word] : (KeyCode?)null);
         }
         if (!Engine.HasQuit)
         {
             Application.Quit();
             Engine.Frame(World.Step);
+            screen.Print(new List<string>());
         }
-        screen.Print(new List<string>());
     }
 }
 
@@ -48,12 +47,14 @@ class Screen
     readonly Dictionary<GameObject, State> last = new Dictionary<GameObject, State>();
     string level, hero, heroSprite, camera;
 
-    public void Run(float seconds)
+    public void Run(float seconds, KeyCode? key)
     {
+        if (key != null) Engine.Press(key.Value);
         List<string> sprites = new List<string>();
         for (int i = 0; i < (int)(seconds / World.Step + 0.5f) && !Engine.HasQuit; i++)
         {
             Engine.Frame(World.Step);
+            if (key != null) Engine.Release(key.Value);
             GameObject player = Player();
             string sprite = player?.GetComponent<SpriteRenderer>().sprite?.name;
             if (sprite != null && sprite != heroSprite) sprites.Add(heroSprite = sprite);

@@ -29,6 +29,15 @@ public static class World
         for (int i = 0; i < (int)(seconds / Step + 0.5f); i++) Engine.Frame(Step);
     }
 
+    // The key pressed for one frame, then the game runs for the rest of the time.
+    public static void Tap(KeyCode key, float seconds)
+    {
+        Engine.Press(key);
+        Engine.Frame(Step);
+        Engine.Release(key);
+        Run(seconds - Step);
+    }
+
     static void MakeAssets()
     {
         Player = Engine.Asset("Player");
@@ -285,7 +294,7 @@ public static class World
     {
         Camera("Musique de la chambre", true);
         Walls(-1, -0.25f, -0.75f, -0.25f, -0.5f, -0.25f, -0.25f, -0.25f, 0, -0.25f, 0.25f, -0.25f,
-            -1, -0.75f, -0.75f, -0.75f, -0.25f, -0.75f, 0.25f, -0.75f);
+            -1, -0.75f, -0.75f, -0.75f, 0.25f, -0.75f, 0.25f, -0.5f);
 
         Talk(Obj("Maman", null, "PNJ", -1.25f, -0.5f), 1, "Reviens vite, mon fils.",
             "Maman: Bonjour Chrom, bien dormi ?",
@@ -316,14 +325,14 @@ public static class World
 
         GameObject cellar = Door("Porte de la cave", -0.5f, -0.75f, "Cave", 0, 0, 2, false);
         Talk(cellar, 0, "La porte de la cave est fermée à clé.");
-        Door("Porte du couloir", 0.25f, -0.5f, "Couloir", 1, -0.5f, 1, true);
+        Door("Porte du couloir", -0.25f, -0.75f, "Couloir", 1, -0.5f, 1, true);
     }
 
     static void Couloir()
     {
         Camera(null, false);
         Walls(1, -0.25f, 1, -0.75f, 1.25f, -0.5f, 0.75f, -0.25f, 0.75f, -0.75f);
-        Door("Porte de la chambre", 0.75f, -0.5f, "ChambreHeros", -0.25f, -0.5f, 3, true);
+        Door("Porte de la chambre", 0.75f, -0.5f, "ChambreHeros", -0.25f, -0.5f, 4, true);
         Talk(Obj("Narrateur", null), 4, "",
             "Narrateur: Chrom entre dans le couloir de la maison.",
             "Chrom: Il fait bien sombre ici...").isPlayedOnStart = true;

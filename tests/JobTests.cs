@@ -27,6 +27,7 @@ public class JobTests : Play
         for (int i = 0; i < 60; i++)
         {
             Engine.Frame(World.Step);
+            Engine.Release(Right);
             if (sprites.Count == 0 || sprites[sprites.Count - 1] != Sprite) sprites.Add(Sprite);
         }
         Assert.Equal(At(-0.75f, -0.5f), Hero.transform.position);
@@ -63,7 +64,9 @@ public class JobTests : Play
     public void Job04_TheWalkingCharacterWaitsForTheHeroInItsWayAndTalks()
     {
         NewGame();
-        BesideTomeksWay();
+        Keys(Right, Right, Right);
+        Until(() => Tomek.position == At(0, -0.5f));
+        Engine.Frame(World.Step);
         Keys(Right);
         Until(() => Shown("dialogue"));
         Assert.Equal("Oh, Chrom ! Tu es sur mon chemin.", Text("text"));
@@ -81,8 +84,7 @@ public class JobTests : Play
     public void Job05_AnOpenDoorLeadsToItsSceneAndBack()
     {
         NewGame();
-        BesideTomeksWay();
-        Keys(Right, Right);
+        Keys(Right, Right, Right, Down);
         Assert.Equal("Couloir", Application.loadedLevelName);
         Assert.Equal(At(1, -0.5f), Hero.transform.position);
         Assert.Equal("Chrom IdleDroite", Sprite);
@@ -90,7 +92,7 @@ public class JobTests : Play
         Keys(Space, Space, Left);
         Assert.Equal("ChambreHeros", Application.loadedLevelName);
         Assert.Equal(At(-0.25f, -0.5f), Hero.transform.position);
-        Assert.Equal("Chrom IdleGauche", Sprite);
+        Assert.Equal("Chrom IdleHaut", Sprite);
     }
 
     [Fact]
@@ -120,8 +122,7 @@ public class JobTests : Play
         {
             if (turn > 0) World.Run(3f);
             Keys(Space);
-            Engine.Press(Space);
-            World.Run(0.5f);
+            World.Tap(Space, 0.5f);
         }
         Assert.Equal("PV : 0 / 24", Text("hpTextEnemy1"));
         Assert.Equal("Fanfare de victoire", GameObject.Find("Combat").GetComponent<AudioSource>().clip.name);

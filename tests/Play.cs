@@ -19,11 +19,7 @@ public abstract class Play : IDisposable
     // Presses each key for one frame, then lets the game run for a second.
     protected static void Keys(params KeyCode[] keys)
     {
-        foreach (KeyCode key in keys)
-        {
-            Engine.Press(key);
-            World.Run(1f);
-        }
+        foreach (KeyCode key in keys) World.Tap(key, 1f);
     }
 
     protected static void Until(Func<bool> done)
@@ -50,14 +46,6 @@ public abstract class Play : IDisposable
 
     // Space on the title's new game.
     protected static void NewGame() => Keys(Space);
-
-    // From the start, to (-0.25, -0.5), beside Tomek's way, as he leaves the hero's row downwards.
-    protected static void BesideTomeksWay()
-    {
-        Keys(Right, Right, Right);
-        Until(() => Tomek.position == At(0, -0.5f));
-        Engine.Frame(World.Step);
-    }
 
     protected static void OpenMenuEntry(int downs)
     {

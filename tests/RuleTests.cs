@@ -16,8 +16,7 @@ public class RuleTests : Play
     static void Attack()
     {
         Keys(Space);
-        Engine.Press(Space);
-        World.Run(3.5f);
+        World.Tap(Space, 3.5f);
     }
 
     [Fact]
@@ -82,8 +81,7 @@ public class RuleTests : Play
         Stats.warriorBonusArmor = 20;
         StartBattle();
         Keys(Space);
-        Engine.Press(Space);
-        World.Run(0.5f);
+        World.Tap(Space, 0.5f);
         Assert.Equal("Chrom attaque Sanglier et lui inflige 0 points de dommages !", Text("battleText"));
         World.Run(2f);
         Assert.Equal("Sanglier attaque Chrom et lui inflige 0 points de dommages !", Text("battleText"));
@@ -102,8 +100,7 @@ public class RuleTests : Play
         Assert.Equal("PM : 15 / 20", Text("manaTextWarrior"));
         Skills.WarriorSkillsLevel[0] = 2;
         Keys(Space, Space);
-        Engine.Press(Space);
-        World.Run(0.5f);
+        World.Tap(Space, 0.5f);
         Assert.Equal("14", Text("damageToEnemy1"));
         Assert.Equal("Le combat est gagné !", Text("battleText"));
         Assert.Equal("PM : 10 / 20", Text("manaTextWarrior"));

@@ -160,8 +160,7 @@ public class StoryTests : Play
         for (int turn = 0; turn < 6 && !ancien.activeInHierarchy; turn++)
         {
             Keys(Space);
-            Engine.Press(Space);
-            World.Run(3.5f);
+            World.Tap(Space, 3.5f);
         }
         Assert.True(ancien.activeInHierarchy);
         Assert.True(villager.onStart);

@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> toDestroy = new List<Object>();
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
         internal static float time;
         internal static string levelToLoad;
         internal static bool quitAsked;
@@ -29,15 +29,21 @@ namespace UnityEngine
         public static void Reset(string prefsFile)
         {
             foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); toDestroy.Clear(); held.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); toDestroy.Clear(); held.Clear(); pressed.Clear();
             time = 0; Time.frameCount = 0; Time.timeScale = 1f; Time.deltaTime = 0;
             levelToLoad = null; quitAsked = false; HasQuit = false;
             Application.loadedLevelName = null;
             PlayerPrefs.Load(prefsFile);
         }
 
-        // The key is held and pressed for the next frame only.
-        public static void Press(KeyCode key) => held.Add(key);
+        // The key is down from the next frame until released, pressed on that frame only.
+        public static void Press(KeyCode key)
+        {
+            held.Add(key);
+            pressed.Add(key);
+        }
+
+        public static void Release(KeyCode key) => held.Remove(key);
 
         public static void Frame(float seconds)
         {
@@ -55,7 +61,7 @@ namespace UnityEngine
                 if (!co.owner.gameObject.activeInHierarchy) coroutines.Remove(co);
                 else if (time >= co.resumeAt && !co.Step()) coroutines.Remove(co);
             }
-            held.Clear();
+            pressed.Clear();
             EndFrame();
         }
 

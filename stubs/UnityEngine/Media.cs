@@ -27,8 +27,7 @@ namespace UnityEngine
 
     public class CanvasRenderer : Component
     {
-        public float alpha = 1f;
-        public void SetAlpha(float value) => alpha = value;
+        public void SetAlpha(float alpha) { }
     }
 }
 

@@ -29,10 +29,10 @@ namespace UnityEngine
         }
     }
 
+    // Objects are not turned here: a rotation is taken and left aside.
     public struct Quaternion
     {
-        public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public Quaternion(float x, float y, float z, float w) { }
     }
 
     public struct Color
@@ -54,9 +54,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        // Keys are pressed for one frame: held and pressed down are the same here.
         public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => Engine.held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => Engine.pressed.Contains(key);
         public static bool GetKeyDown(string name) => GetKeyDown(Enum.Parse<KeyCode>(name, true));
     }
 
