@@ -24,20 +24,6 @@ public static class World
         Engine.Frame(Step);
     }
 
-    public static void Run(float seconds)
-    {
-        for (int i = 0; i < (int)(seconds / Step + 0.5f); i++) Engine.Frame(Step);
-    }
-
-    // The key pressed for one frame, then the game runs for the rest of the time.
-    public static void Tap(KeyCode key, float seconds)
-    {
-        Engine.Press(key);
-        Engine.Frame(Step);
-        Engine.Release(key);
-        Run(seconds - Step);
-    }
-
     static void MakeAssets()
     {
         Player = Engine.Asset("Player");

@@ -56,7 +56,7 @@ public class JobTests : Play
         Assert.False(Shown("dialogue"));
 
         Control.SpawnHero(At(1, -0.5f), 1, "Couloir");
-        World.Run(1f);
+        Run(1f);
         Assert.Equal("Chrom entre dans le couloir de la maison.", Text("text"));
     }
 
@@ -73,11 +73,12 @@ public class JobTests : Play
         Assert.Equal(At(0, -0.75f), Tomek.position);
         Keys(Space, Space);
         Assert.False(Shown("dialogue"));
-        World.Run(2f);
+        Run(2f);
         Assert.Equal(At(0, -0.75f), Tomek.position);
         Keys(Left);
         Until(() => Tomek.position == At(0, -0.5f));
         Until(() => Tomek.position == At(0, -1));
+        Until(() => Tomek.position == At(0, -0.5f));
     }
 
     [Fact]
@@ -113,20 +114,20 @@ public class JobTests : Play
     {
         NewGame();
         Keys(Right, Right, Up, Space);
-        World.Run(0.5f);
+        Run(0.5f);
         Assert.True(Shown("Combat"));
         Assert.Null(Music);
         Assert.True(GameObject.Find("Combat").GetComponent<AudioSource>().isPlaying);
         Assert.Equal("Tour 1\nChoisir une action pour Chrom.", Text("battleText"));
         for (int turn = 0; turn < 6 && Text("battleText") != "Le combat est gagné !"; turn++)
         {
-            if (turn > 0) World.Run(3f);
+            if (turn > 0) Run(3f);
             Keys(Space);
-            World.Tap(Space, 0.5f);
+            Tap(Space, 0.5f);
         }
         Assert.Equal("PV : 0 / 24", Text("hpTextEnemy1"));
         Assert.Equal("Fanfare de victoire", GameObject.Find("Combat").GetComponent<AudioSource>().clip.name);
-        World.Run(2.5f);
+        Run(2.5f);
         Assert.False(Shown("Combat"));
         Assert.False(Control.BattleTab[0]);
         Assert.Equal("Musique de la chambre", Music);
@@ -224,7 +225,7 @@ public class JobTests : Play
         new GameObject("Point de sauvegarde").AddComponent<SavePoint>().LandSaveGame();
         Restart();
         Control.LoadGame();
-        World.Run(0.5f);
+        Run(0.5f);
         Assert.Equal("ChambreHeros", Application.loadedLevelName);
         Assert.Equal(At(-0.5f, -0.5f), Hero.transform.position);
         Assert.Equal("Chrom IdleDroite", Sprite);
@@ -237,7 +238,7 @@ public class JobTests : Play
         NewGame();
         Assert.Equal("Musique de la chambre", Music);
         Control.SpawnHero(At(1, -0.5f), 1, "Couloir");
-        World.Run(0.5f);
+        Run(0.5f);
         Assert.Null(Music);
     }
 

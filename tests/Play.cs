@@ -16,10 +16,24 @@ public abstract class Play : IDisposable
     public void Dispose() => File.Delete(prefs);
     protected void Restart() => World.Start(prefs);
 
+    protected static void Run(float seconds)
+    {
+        for (int i = 0; i < (int)(seconds / World.Step + 0.5f); i++) Engine.Frame(World.Step);
+    }
+
+    // The key pressed for one frame, then the game runs for the rest of the time.
+    protected static void Tap(KeyCode key, float seconds)
+    {
+        Engine.Press(key);
+        Engine.Frame(World.Step);
+        Engine.Release(key);
+        Run(seconds - World.Step);
+    }
+
     // Presses each key for one frame, then lets the game run for a second.
     protected static void Keys(params KeyCode[] keys)
     {
-        foreach (KeyCode key in keys) World.Tap(key, 1f);
+        foreach (KeyCode key in keys) Tap(key, 1f);
     }
 
     protected static void Until(Func<bool> done)

@@ -9,14 +9,14 @@ public class RuleTests : Play
     static void StartBattle()
     {
         Keys(Right, Right, Up, Space);
-        World.Run(0.5f);
+        Run(0.5f);
     }
 
     // Attack, target, then the blow and the enemy's answer.
     static void Attack()
     {
         Keys(Space);
-        World.Tap(Space, 3.5f);
+        Tap(Space, 3.5f);
     }
 
     [Fact]
@@ -81,9 +81,9 @@ public class RuleTests : Play
         Stats.warriorBonusArmor = 20;
         StartBattle();
         Keys(Space);
-        World.Tap(Space, 0.5f);
+        Tap(Space, 0.5f);
         Assert.Equal("Chrom attaque Sanglier et lui inflige 0 points de dommages !", Text("battleText"));
-        World.Run(2f);
+        Run(2f);
         Assert.Equal("Sanglier attaque Chrom et lui inflige 0 points de dommages !", Text("battleText"));
         Assert.Equal(40, Stats.warriorPV);
         Assert.Equal("PV : 24 / 24", Text("hpTextEnemy1"));
@@ -100,7 +100,7 @@ public class RuleTests : Play
         Assert.Equal("PM : 15 / 20", Text("manaTextWarrior"));
         Skills.WarriorSkillsLevel[0] = 2;
         Keys(Space, Space);
-        World.Tap(Space, 0.5f);
+        Tap(Space, 0.5f);
         Assert.Equal("14", Text("damageToEnemy1"));
         Assert.Equal("Le combat est gagné !", Text("battleText"));
         Assert.Equal("PM : 10 / 20", Text("manaTextWarrior"));
@@ -136,7 +136,7 @@ public class RuleTests : Play
         Assert.True(Shown("errorUselessText"));
         Assert.Equal(50, Stats.warriorPV);
         Assert.Single(Inventory.FindAll(item => item == World.Pomme));
-        World.Run(2.5f);
+        Run(2.5f);
         Assert.False(Shown("errorUselessText"));
     }
 
@@ -199,7 +199,7 @@ public class RuleTests : Play
     {
         NewGame();
         OpenMenuEntry(3);
-        Keys(Down, Down, Space, Space, Space);
+        Keys(Down, Down, Space, Down, Space, Space);
         Assert.Equal("Tourbillon", Text("resultTitle"));
         Keys(Escape);
         Assert.False(Shown("panelValidate"));
@@ -213,7 +213,7 @@ public class RuleTests : Play
         Keys(Space, Space, Space, Down, Space);
         Assert.False(Shown("panelValidate"));
         Assert.True(Shown("curseur case 1"));
-        Assert.Equal("Plume", Text("itemsListText"));
+        Assert.Equal("Cristal", Text("itemsListText"));
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class StoryTests : Play
             build();
         };
         Control.SpawnHero(At(0, 0), 1, level);
-        World.Run(0.5f);
+        Run(0.5f);
     }
 
     static void SpaceUntil(Func<bool> done)
@@ -76,12 +76,12 @@ public class StoryTests : Play
 
         Stats.warriorArme = World.Epee;
         Stats.warriorSecondItem = World.Amulette;
-        World.Run(0.1f);
+        Run(0.1f);
         Assert.True(exit.GetComponent<Conditions>().areConditionsOK);
         Assert.True(Control.forgeEventsOver);
 
         Control.dialogueTab[7] = false;
-        World.Run(0.1f);
+        Run(0.1f);
         Assert.True(tomekSecond.activeInHierarchy);
         Assert.False(Hero.GetComponent<Movements>().canMove);
         Until(() => Shown("dialogue"));
@@ -139,7 +139,7 @@ public class StoryTests : Play
         Assert.Equal(3, Inventory.FindAll(item => item == World.Pomme).Count);
 
         villagerItem.GetComponent<PNJ>().dialogueOver = true;
-        World.Run(0.1f);
+        Run(0.1f);
         Assert.True(Control.isAuthorTalking);
         Assert.Equal("Chrom reçoit une pomme.", Text("text"));
         Control.forgeSecondEventsOver = true;
@@ -149,18 +149,18 @@ public class StoryTests : Play
         Assert.All(doorPaths, path => Assert.True(path.GetComponent<Conditions>().areConditionsOK));
 
         Control.dialogueTab[3] = false;
-        World.Run(0.1f);
+        Run(0.1f);
         Assert.True(sanglier.activeInHierarchy);
         Assert.True(villager.gameObject.activeInHierarchy);
         Assert.Equal("Le sanglier attaque le village !", Text("text"));
         Keys(Space, Space);
         Assert.True(Shown("Combat"));
         Assert.True(sanglier == null);
-        World.Run(1f);
+        Run(1f);
         for (int turn = 0; turn < 6 && !ancien.activeInHierarchy; turn++)
         {
             Keys(Space);
-            World.Tap(Space, 3.5f);
+            Tap(Space, 3.5f);
         }
         Assert.True(ancien.activeInHierarchy);
         Assert.True(villager.onStart);
@@ -200,7 +200,7 @@ public class StoryTests : Play
         Keys(Space);
         Assert.Equal("Tu as sauvé le village ! Prends ceci.", Text("text"));
         Keys(Space);
-        World.Run(0.1f);
+        Run(0.1f);
         Assert.True(Control.isAuthorTalking);
         Assert.Equal("Chrom reçoit une pomme et une amulette.", Text("text"));
         Keys(Space);
