@@ -104,6 +104,36 @@ public class RuleTests : Play
         Assert.Equal("14", Text("damageToEnemy1"));
         Assert.Equal("Le combat est gagné !", Text("battleText"));
         Assert.Equal("PM : 10 / 20", Text("manaTextWarrior"));
+        Assert.Equal(10, Stats.warriorMana);
+
+        Run(2.5f);
+        Stats.warriorMana = 4;
+        Keys(Space);
+        Run(0.5f);
+        Assert.True(Shown("cursorOnAttack"));
+        Assert.False(Shown("cursorOnSkill"));
+        Keys(Down, Space, Space);
+        Assert.Equal("Pas assez de PM.", Text("battleText"));
+        Assert.False(Shown("cursorEnemy1"));
+        Assert.Equal("PM : 4 / 20", Text("manaTextWarrior"));
+    }
+
+    [Fact]
+    public void AHeroWithNoHealthLeftLosesTheBattleAndTheEnemyStays()
+    {
+        NewGame();
+        Boar.attack = 100;
+        StartBattle();
+        Attack();
+        Assert.Equal(0, Stats.warriorPV);
+        Assert.Equal("Le combat est perdu !", Text("battleText"));
+        Assert.False(Shown("cursorChrom"));
+        Run(2f);
+        Assert.False(Shown("Combat"));
+        Assert.True(Control.BattleTab[0]);
+        Assert.Equal("Musique de la chambre", Music);
+        Keys(Right);
+        Assert.Equal(At(-0.25f, -0.5f), Hero.transform.position);
     }
 
     [Fact]

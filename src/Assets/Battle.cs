@@ -220,7 +220,7 @@ public class Battle : MonoBehaviour
 				idSkillChromSelected = gc.GetComponent<HeroesSkills>().WarriorSkillsSelected[cursorSelectionSkill - 1].GetComponent<Skill>().id;
 
 				// Pourfendre
-				if (idSkillChromSelected == 0)
+				if (idSkillChromSelected == 0 && manaWarrior >= gc.GetComponent<HeroesSkills>().WarriorTab[0].GetComponent<Skill>().manaCost)
 				{
 					cursorType = ActionType.EnemyAttack;
 					cursorEnemy1.SetActive(true);
@@ -230,6 +230,8 @@ public class Battle : MonoBehaviour
 					battleText.GetComponent<Text>().text = "Choisir une cible.";
 					cursorChrom.SetActive(false);
 				}
+				else if (idSkillChromSelected == 0)
+					battleText.GetComponent<Text>().text = "Pas assez de PM.";
 			}
 		}
 		if (applyActionsMemory)
@@ -332,6 +334,8 @@ public class Battle : MonoBehaviour
 		GetComponent<AudioSource>().Play();
 
 		cursorAction = 1;
+		cursorOnAttack.SetActive(true);
+		cursorOnSkill.SetActive(false);
 		cursorOnEnemy = 1;
 		actionsMemory = 0;
 		cursorType = ActionType.Action;
@@ -494,6 +498,7 @@ public class Battle : MonoBehaviour
 		hpTextEnemy1.GetComponent<Text>().text = "PV : " + hpEnemy1 + " / " + hpMaxEnemy1;
 		
 		manaWarrior -= gc.GetComponent<HeroesSkills>().WarriorTab[0].GetComponent<Skill>().manaCost;
+		gc.GetComponent<HeroesStats>().warriorMana = manaWarrior;
 		manaTextWarrior.GetComponent<Text>().text = "PM : " + manaWarrior + " / " + manaMaxWarrior;
 		
 	}
@@ -572,6 +577,15 @@ public class Battle : MonoBehaviour
 		DoEnemy1Attack();
 
 		yield return new WaitForSeconds(1.0f);
+		if(gc.GetComponent<HeroesStats>().warriorPV == 0)
+		{
+			battleText.GetComponent<Text>().text = "Le combat est perdu !";
+			GetComponent<AudioSource>().Stop();
+			yield return new WaitForSeconds(2.0f);
+			cameraGC.GetComponent<StartMusic>().GoBacktoMusic();
+			gc.GetComponent<GameControl>().EndBattle();
+			yield break;
+		}
 		turn++;
 		rageEnemy1++;
 		rageTextEnemy1.GetComponent<Text>().text = "Rage : " + rageEnemy1 + " / " + rageMaxEnemy1;
