@@ -98,7 +98,7 @@ public static class World
         return go;
     }
 
-    static GameObject Item(string name, int id, ObjectInventory.Type type, string description, params string[] stats)
+    public static GameObject Item(string name, int id, ObjectInventory.Type type, string description, params string[] stats)
     {
         GameObject go = Engine.Asset(name);
         ObjectInventory o = go.AddComponent<ObjectInventory>();

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -193,6 +194,48 @@ public class RuleTests : Play
         Assert.Equal(World.Hache, Stats.warriorArme);
         Assert.Equal(2, Stats.warriorBonusStrength);
         Assert.Equal("Epée courte", Text("itemsListText"));
+    }
+
+    // Twelve more items of the type, so that a list of thirteen or more scrolls.
+    static void AddTwelve(ObjectInventory.Type type, int firstId)
+    {
+        for (int i = 0; i < 12; i++)
+        {
+            Inventory.Add(World.Item(type + " " + i, firstId + i, type, ""));
+            Inventory[Inventory.Count - 1].GetComponent<ObjectInventory>().foodValue = 1;
+        }
+    }
+
+    static void DownTwelve() => Keys(Enumerable.Repeat(Down, 12).ToArray());
+
+    [Fact]
+    public void AScrolledListIsShownFromItsTopWhenItsCursorGoesBackToTheTop()
+    {
+        NewGame();
+        AddTwelve(ObjectInventory.Type.Object, 100);
+        AddTwelve(ObjectInventory.Type.Weapon, 200);
+        AddTwelve(ObjectInventory.Type.Craft, 300);
+        OpenMenuEntry(0);
+        DownTwelve();
+        Assert.StartsWith("Clé rouillée", Text("itemsListText"));
+        Keys(Space, Space, Space);
+        Assert.Equal(41, Stats.warriorPV);
+        Assert.StartsWith("Pomme x2", Text("itemsListText"));
+        DownTwelve();
+        Keys(Escape, Space);
+        Assert.StartsWith("Pomme x2", Text("itemsListText"));
+        Keys(Tab, Tab);
+        DownTwelve();
+        Keys(Space, Space, Space);
+        Assert.Equal("Weapon 11", Stats.warriorArme.name);
+        Assert.StartsWith("Epée courte", Text("itemsListText"));
+
+        Keys(Escape, Escape);
+        OpenMenuEntry(3);
+        DownTwelve();
+        Assert.StartsWith("Cristal", Text("itemsListText"));
+        Keys(Tab, Tab);
+        Assert.StartsWith("Plume", Text("itemsListText"));
     }
 
     [Fact]

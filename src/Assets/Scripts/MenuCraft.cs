@@ -161,6 +161,7 @@ public class MenuCraft : MonoBehaviour
                 virtualArrow = 1;
                 CheckArrowsItems();
                 linesJumped = 0;
+                UpdateListText();
             }
         }
 

@@ -259,10 +259,10 @@ public class MenuInventory : MonoBehaviour
                         arrowHeroes = 1;
                         arrow = 1;
                         virtualArrow = 1;
+                        linesJumped = 0;
                         UpdateItemList();
                         CheckArrowsItems();
                         CheckDescription();
-                        linesJumped = 0;
                         objSelected = null;
                     }
                     else
@@ -289,10 +289,10 @@ public class MenuInventory : MonoBehaviour
                         arrowHeroes = 1;
                         arrow = 1;
                         virtualArrow = 1;
+                        linesJumped = 0;
                         UpdateItemList();
                         CheckArrowsItems();
                         CheckDescription();
-                        linesJumped = 0;
                         objSelected = null;
                     }
                     else
@@ -1237,6 +1237,7 @@ public class MenuInventory : MonoBehaviour
         selectedArrowDown.SetActive(false);
         selectedArrowUp.SetActive(true);
 
+        linesJumped = 0;
         UpdateItemList();
         CheckArrowsItems();
 
