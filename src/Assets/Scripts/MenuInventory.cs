@@ -118,19 +118,19 @@ public class MenuInventory : MonoBehaviour
         {
             if (arrowSelection == ArrowSelection.Items)
             {
-                bool ur = true;
+                bool canScroll = true;
                 arrow++;
                 virtualArrow++;
                 if (virtualArrow > virtualArrowMax)
                 {
-                    ur = false;
+                    canScroll = false;
                     virtualArrow = virtualArrowMax;
                 }
                 if (arrow > maxArrow)
                 {
                     arrow = maxArrow;
 
-                    if (ur)
+                    if (canScroll)
                     {
                         linesJumped++;
                         UpdateItemList();
@@ -256,7 +256,6 @@ public class MenuInventory : MonoBehaviour
                         panelSelectItems.SetActive(false);
 
                         arrowHeroes = 1;
-                        arrowHeroes = 1;
                         arrow = 1;
                         virtualArrow = 1;
                         linesJumped = 0;
@@ -275,7 +274,7 @@ public class MenuInventory : MonoBehaviour
                 }
                 else if (objSelected.GetComponent<ObjectInventory>().OBJType == ObjectInventory.Type.Armor || objSelected.GetComponent<ObjectInventory>().OBJType == ObjectInventory.Type.Weapon)
                 {
-                    if (CheckTextureCompatibility())
+                    if (CheckStuffCompatibility())
                     {
                         AttributeStuff();
 
@@ -314,37 +313,37 @@ public class MenuInventory : MonoBehaviour
     #region Item List
     public void UpdateItemList()
     {
-        int ct = 0;
-        string toString = string.Empty;
+        int count = 0;
+        string str = string.Empty;
         List<GameObject> newList = gc.GetComponent<GameInventory>().inventoryList;
         List<int> checkOccurs = new List<int>();
         listItems.Clear();
 
-        foreach (GameObject u in newList)
+        foreach (GameObject item in newList)
         {
-            if (!AlreadyChecked(u.GetComponent<ObjectInventory>().OBJid, checkOccurs))
+            if (!AlreadyChecked(item.GetComponent<ObjectInventory>().OBJid, checkOccurs))
             {
-                if (u.GetComponent<ObjectInventory>().OBJType == categoryChosen)
+                if (item.GetComponent<ObjectInventory>().OBJType == categoryChosen)
                 {
-                    checkOccurs.Add(u.GetComponent<ObjectInventory>().OBJid);
-                    listItems.Add(u);
+                    checkOccurs.Add(item.GetComponent<ObjectInventory>().OBJid);
+                    listItems.Add(item);
 
-                    int occurs = FindOccurences(u.GetComponent<ObjectInventory>().OBJid, newList);
-                    if (ct > 0)
+                    int occurs = FindOccurences(item.GetComponent<ObjectInventory>().OBJid, newList);
+                    if (count > 0)
                     {
-                        toString += "\n";
+                        str += "\n";
                     }
-                    toString += u.GetComponent<ObjectInventory>().OBJname;
+                    str += item.GetComponent<ObjectInventory>().OBJname;
                     if (occurs > 1)
                     {
-                        toString += " x" + occurs;
+                        str += " x" + occurs;
                     }
-                    ct++;
+                    count++;
                 }
             }
 
         }
-        if (ct == 0)
+        if (count == 0)
         {
             noItem = true;
         }
@@ -355,10 +354,10 @@ public class MenuInventory : MonoBehaviour
 
 
 
-        listItemsString = toString;
+        listItemsString = str;
         UpdateListText();
-        maxArrow = ct;
-        virtualArrowMax = ct;
+        maxArrow = count;
+        virtualArrowMax = count;
         if (maxArrow > 12)
         {
             maxArrow = 12;
@@ -385,47 +384,47 @@ public class MenuInventory : MonoBehaviour
 
     private void CheckDescription()
     {
-        int icount = 0;
-        foreach (GameObject uk in listItems)
+        int count = 0;
+        foreach (GameObject item in listItems)
         {
-            icount++;
-            if (virtualArrow == icount)
+            count++;
+            if (virtualArrow == count)
             {
-                descriptionText.GetComponent<Text>().text = uk.GetComponent<ObjectInventory>().description + "\n";
+                descriptionText.GetComponent<Text>().text = item.GetComponent<ObjectInventory>().description + "\n";
 
-                foreach (string obkjk in uk.GetComponent<ObjectInventory>().statsDescription)
+                foreach (string stat in item.GetComponent<ObjectInventory>().statsDescription)
                 {
-                    descriptionText.GetComponent<Text>().text += "\n" + obkjk;
+                    descriptionText.GetComponent<Text>().text += "\n" + stat;
                 }
 
-                objSelected = uk.gameObject;
+                objSelected = item.gameObject;
             }
         }
     }
 
     private void UpdateListText()
     {
-        int cc = linesJumped;
-        string ctext = string.Empty;
-        int pc = 0;
+        int linesJumpedTemp = linesJumped;
+        string str = string.Empty;
+        int i = 0;
 
-        while (cc > 0)
+        while (linesJumpedTemp > 0)
         {
-            while (listItemsString[pc] != '\n')
+            while (listItemsString[i] != '\n')
             {
-                pc++;
+                i++;
             }
-            pc++;
-            cc--;
+            i++;
+            linesJumpedTemp--;
         }
-        while (pc < listItemsString.Length)
+        while (i < listItemsString.Length)
         {
-            ctext += listItemsString[pc];
-            pc++;
+            str += listItemsString[i];
+            i++;
         }
 
 
-        itemsListText.GetComponent<Text>().text = ctext;
+        itemsListText.GetComponent<Text>().text = str;
     }
     #endregion 
 
@@ -1153,19 +1152,19 @@ public class MenuInventory : MonoBehaviour
     private void DeleteItemFromList()
     {
         //Supprimer
-        int cout = 0;
-        int coo = 0;
+        int i = 0;
+        int index = 0;
         int idhold = objSelected.GetComponent<ObjectInventory>().OBJid;
 
-        foreach (GameObject ob in gc.GetComponent<GameInventory>().inventoryList)
+        foreach (GameObject item in gc.GetComponent<GameInventory>().inventoryList)
         {
-            if (ob.GetComponent<ObjectInventory>().OBJid == objSelected.GetComponent<ObjectInventory>().OBJid)
+            if (item.GetComponent<ObjectInventory>().OBJid == objSelected.GetComponent<ObjectInventory>().OBJid)
             {
-                coo = cout;
+                index = i;
             }
-            cout++;
+            i++;
         }
-        gc.GetComponent<GameInventory>().inventoryList.RemoveAt(coo);
+        gc.GetComponent<GameInventory>().inventoryList.RemoveAt(index);
 
         UpdateItemList();
 
@@ -1183,9 +1182,9 @@ public class MenuInventory : MonoBehaviour
     {
         int count = 0;
 
-        foreach(GameObject oj in newList)
+        foreach(GameObject item in newList)
         {
-            if (oj.GetComponent<ObjectInventory>().OBJid == idOccur)
+            if (item.GetComponent<ObjectInventory>().OBJid == idOccur)
             {
                 count++;
             }
@@ -1197,9 +1196,9 @@ public class MenuInventory : MonoBehaviour
     private bool AlreadyChecked(int idOccur, List<int> listID)
     {
         
-        foreach(int b in listID)
+        foreach(int id in listID)
         {
-            if (idOccur == b)
+            if (idOccur == id)
             {
                 return true;
             }
@@ -1207,7 +1206,7 @@ public class MenuInventory : MonoBehaviour
         return false;
     }
 
-    private bool CheckTextureCompatibility()
+    private bool CheckStuffCompatibility()
     {
         if (objSelected.GetComponent<ObjectInventory>().heroType == ObjectInventory.HeroesType.Warrior && arrowHeroes == 1)
         {
