@@ -126,9 +126,9 @@ public class MenuCraft : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.RightArrow) && arrowSelection == ArrowSelectionCraft.ItemsDropped)
         {
             arrowDropped++;
-            if (arrowDropped > 3)
+            if (arrowDropped > maxArrowDropped)
             {
-                arrowDropped = 3;
+                arrowDropped = maxArrowDropped;
             }
             CheckArrowsItemsDropped();
         }

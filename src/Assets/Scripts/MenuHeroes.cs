@@ -42,7 +42,7 @@ public class MenuHeroes : MonoBehaviour {
             arrow++;
             if (arrow > maxArrow)
             {
-                arrow = 7;
+                arrow = maxArrow;
               
             }
         }
