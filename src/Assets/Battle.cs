@@ -348,9 +348,9 @@ public class Battle : MonoBehaviour
 		enemiesNumber = ids.Count;
 		if(enemiesNumber == 1)
 		{
-			foreach(int u in ids)
+			foreach(int idEnemy in ids)
 			{
-				idEnemy1 = u;
+				idEnemy1 = idEnemy;
 			}
 			isEnemy1Alive = true;
 			enemy1GO = gc.GetComponent<Bestiary>().OBJtab[idEnemy1];

@@ -271,15 +271,15 @@ public class MenuSkills : MonoBehaviour {
 
     private void CheckArrowsItems()
     {
-        foreach (GameObject gos in arrows)
+        foreach (GameObject go in arrows)
         {
-            if (gos.GetComponent<ArrowID>().ID == arrow)
+            if (go.GetComponent<ArrowID>().ID == arrow)
             {
-                gos.SetActive(true);
+                go.SetActive(true);
             }
             else
             {
-                gos.SetActive(false);
+                go.SetActive(false);
             }
         }
     }
