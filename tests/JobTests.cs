@@ -7,7 +7,7 @@ using Xunit;
 public class JobTests : Play
 {
     [Fact]
-    public void Job01_TitleNewGameSpawnsTheHeroInHisRoomFacingRight()
+    public void TitleNewGameSpawnsTheHeroInHisRoomFacingRight()
     {
         Keys(Down, Up);
         Assert.True(Shown("curseur nouvelle partie"));
@@ -19,7 +19,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02_AnArrowMovesOneStepWithTheWalkSpritesAndTheCameraFollows()
+    public void AnArrowMovesOneStepWithTheWalkSpritesAndTheCameraFollows()
     {
         NewGame();
         Engine.Press(Right);
@@ -36,7 +36,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job03_TalkingShowsEachLineWithItsSpeakerThenTheSecondSentence()
+    public void TalkingShowsEachLineWithItsSpeakerThenTheSecondSentence()
     {
         NewGame();
         Keys(Left, Space);
@@ -61,7 +61,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job04_TheWalkingCharacterWaitsForTheHeroInItsWayAndTalks()
+    public void TheWalkingCharacterWaitsForTheHeroInItsWayAndTalks()
     {
         NewGame();
         Keys(Right, Right, Right);
@@ -82,7 +82,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_AnOpenDoorLeadsToItsSceneAndBack()
+    public void AnOpenDoorLeadsToItsSceneAndBack()
     {
         NewGame();
         Keys(Right, Right, Right, Down);
@@ -97,7 +97,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_LootingSaysTheSentenceThenTakesTheWeapon()
+    public void LootingSaysTheSentenceThenTakesTheWeapon()
     {
         NewGame();
         Keys(Right, Up, Space);
@@ -110,7 +110,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07_ABattleIsFoughtAndWonThenTheMapAndItsMusicReturn()
+    public void ABattleIsFoughtAndWonThenTheMapAndItsMusicReturn()
     {
         NewGame();
         Keys(Right, Right, Up, Space);
@@ -136,7 +136,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_EscapeOpensTheMenuAndFreezesTheHeroThenClosesPanelAndMenu()
+    public void EscapeOpensTheMenuAndFreezesTheHeroThenClosesPanelAndMenu()
     {
         NewGame();
         OpenMenuEntry(4);
@@ -155,7 +155,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09_TheInventoryListsByCategoryAndFoodHeals()
+    public void TheInventoryListsByCategoryAndFoodHeals()
     {
         NewGame();
         OpenMenuEntry(0);
@@ -170,7 +170,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_TheHeroesPanelShowsStatsBonusesAndWhatIsWorn()
+    public void TheHeroesPanelShowsStatsBonusesAndWhatIsWorn()
     {
         NewGame();
         Stats.warriorCasque = World.Casque;
@@ -186,7 +186,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11_ASkillPointRaisesTheSkill()
+    public void ASkillPointRaisesTheSkill()
     {
         NewGame();
         OpenMenuEntry(2);
@@ -202,7 +202,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12_ThreeCraftItemsMakeTheirRecipeWhichUnlocksTheSkill()
+    public void ThreeCraftItemsMakeTheirRecipeWhichUnlocksTheSkill()
     {
         NewGame();
         OpenMenuEntry(3);
@@ -218,7 +218,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13_ASavedGameIsLoadedInALaterRun()
+    public void ASavedGameIsLoadedInALaterRun()
     {
         NewGame();
         Keys(Right, Right);
@@ -232,7 +232,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14_EachSceneCameraStartsOrStopsItsMusic()
+    public void EachSceneCameraStartsOrStopsItsMusic()
     {
         Assert.Null(Music);
         NewGame();
@@ -243,7 +243,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job16_TheSpaceCounterCountsAndIsKeptAcrossRuns()
+    public void TheSpaceCounterCountsAndIsKeptAcrossRuns()
     {
         NewGame();
         Keys(Space, Space);

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 15: each story event runs its sequence once the objects that it finds or holds are in its scene.
+// Each story event runs its sequence once the objects that it finds or holds are in its scene.
 // No level of the example holds them: each test builds its own, with the example's builders.
 public class StoryTests : Play
 {
@@ -43,7 +43,7 @@ public class StoryTests : Play
     }
 
     [Fact]
-    public void Job15_ForgeEvents()
+    public void ForgeEventsRunTheirSequence()
     {
         NewGame();
         GameObject tomekSecond = null, reward = null, exit = null;
@@ -95,7 +95,7 @@ public class StoryTests : Play
     }
 
     [Fact]
-    public void Job15_VillageEvents()
+    public void VillageEventsRunTheirSequence()
     {
         NewGame();
         Control.dialogueTab[6] = false;
@@ -172,7 +172,7 @@ public class StoryTests : Play
     }
 
     [Fact]
-    public void Job15_SalonHerosEvents()
+    public void SalonHerosEventsRunTheirSequence()
     {
         NewGame();
         Control.villagesEventsOver = true;
