@@ -79,6 +79,16 @@ public class JobTests : Play
         Until(() => Tomek.position == At(0, -0.5f));
         Until(() => Tomek.position == At(0, -1));
         Until(() => Tomek.position == At(0, -0.5f));
+
+        // One that does not talk waits too, then takes the same step: its route does not drift.
+        Tomek.GetComponent<PNJMoving>().isDialogue = false;
+        Engine.Frame(World.Step);
+        Keys(Right);
+        Until(() => Tomek.position == At(0, -0.75f));
+        Run(1f);
+        Assert.Equal(At(0, -0.75f), Tomek.position);
+        Keys(Left);
+        Until(() => Tomek.position == At(0, -0.5f));
     }
 
     [Fact]

@@ -168,6 +168,7 @@ public class PNJMoving : MonoBehaviour
                     GetComponent<PNJ>().isBeganByPNJ = true;
                     GetComponent<PNJ>().StartDialogue();
                 }
+                isWalking = false;
             }
             else
             {
@@ -187,6 +188,7 @@ public class PNJMoving : MonoBehaviour
                     GetComponent<PNJ>().isBeganByPNJ = true;
                     GetComponent<PNJ>().StartDialogue();
                 }
+                isWalking = false;
             }
             else
             {
@@ -206,6 +208,7 @@ public class PNJMoving : MonoBehaviour
                     GetComponent<PNJ>().isBeganByPNJ = true;
                     GetComponent<PNJ>().StartDialogue();
                 }
+                isWalking = false;
             }
             else
             {
@@ -225,6 +228,7 @@ public class PNJMoving : MonoBehaviour
                     GetComponent<PNJ>().isBeganByPNJ = true;
                     GetComponent<PNJ>().StartDialogue();
                 }
+                isWalking = false;
             }
             else
             {
